@@ -1,0 +1,7 @@
+using UnityEngine;
+ 
+/// <summary>
+/// Empty placeholder behaviour.
+/// </summary>
+public class WindowsRender : MonoBehaviour {
+}
