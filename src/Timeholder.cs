@@ -108,3 +108,24 @@ public class Timeholder : MonoBehaviour {
     }
 	
 }
+
+/// <summary>
+/// Star time limits of one level, in seconds.
+/// </summary>
+[System.Serializable]
+public class levelTime
+{
+    public float time3star;
+    public float time2star;
+    public float time1star;
+}
+
+/// <summary>
+/// A zone's name and the star times of its levels, level 1 first.
+/// </summary>
+[System.Serializable]
+public class ZoneTime
+{
+    public string ZoneName;
+    public levelTime[] Times;
+}
