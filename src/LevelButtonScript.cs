@@ -28,9 +28,8 @@ public class LevelButtonScript : MonoBehaviour
             go.SetActive(false);
         }
 
-        // Unlocked when LevelName is at most the zone's "LevelMax". With no key, only levels 0 and
-        // below qualify.
-        if (LevelName <= PlayerPrefs.GetInt(MenuManager.Instance._Zone + "LevelMax", 0))
+        // Unlocked when LevelName is at most the zone's "LevelMax". With no key, level 1 is open.
+        if (LevelName <= PlayerPrefs.GetInt(MenuManager.Instance._Zone + "LevelMax", 1))
         {
             LevelLocked = false;
             BronzeIcon.alpha = 1;

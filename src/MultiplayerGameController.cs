@@ -1068,6 +1068,10 @@ public class MultiplayerWin : MonoBehaviour
                 {
                     playerPos = pos;
                 }
+                else if(playerPos == pos)
+                {
+                    playerPos = pos-1;
+                }
                 SwichPannel((pos -1)-1, pos - 1);
             }
         }

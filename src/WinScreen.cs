@@ -30,6 +30,7 @@ public class WinScreen : MonoBehaviour {
         if (set)
         {
             Begin.PlayForward();
+            ColectedTrophy.enabled = true;
         }
         TimeSpan t = TimeSpan.FromSeconds(LevelTimes.time3star);
         if (set)
@@ -86,7 +87,7 @@ public class WinScreen : MonoBehaviour {
             }
             return 1;
         }
-        // No medal hides the trophy sprite. ResetScreen does not turn it back on.
+        // No medal hides the trophy sprite until the next win shows it again.
         if (set)
         {
             ColectedTrophy.enabled = false;

@@ -9,8 +9,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string name_;
         internal bool destroyed;
+        public virtual string name { get { return name_; } set { name_ = value; } }
 
         static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
         public static implicit operator bool(Object o) { return Alive(o); }
@@ -107,6 +108,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject;
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public virtual Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
