@@ -122,7 +122,11 @@ static class Prefabs
         GameObject meshes = Obj("Meshes", root);
         bike.Meshes = new VehicleMesh();
         foreach (System.Reflection.FieldInfo slot in typeof(VehicleMesh).GetFields())
-            slot.SetValue(bike.Meshes, meshes.AddComponent<MeshRenderer>());
+        {
+            MeshRenderer renderer = meshes.AddComponent<MeshRenderer>();
+            renderer.sharedMaterial = new Material(slot.Name);
+            slot.SetValue(bike.Meshes, renderer);
+        }
 
         GameObject trigger = Obj(multi ? "MultiPlayerBodyTriger" : "BodyTrigger", bike.body.gameObject);
         trigger.layer = Engine.Layers["Motorcycle"];

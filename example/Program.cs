@@ -28,6 +28,8 @@ static class Program
             line = line.Trim();
             if (line.Length > 0 && !line.StartsWith("#")) Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
         }
+        // Unity writes PlayerPrefs when the player quits.
+        PlayerPrefs.Save();
     }
 
     static GameObject Find(string name)
@@ -93,9 +95,10 @@ static class Program
         if (!known) Console.WriteLine("no player " + w[2]);
     }
 
-    /// <summary>A send's argument: an int, else a float, else text.</summary>
+    /// <summary>A send's argument: "" for empty text, an int, else a float, else text.</summary>
     static object Arg(string s)
     {
+        if (s == "\"\"") return string.Empty;
         if (int.TryParse(s, out int i)) return i;
         if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) return f;
         return s;
@@ -132,7 +135,9 @@ static class Program
         if (v is UnityEngine.Object o) return o ? o.name : "null";
         if (v is string || v == null) return v == null ? "null" : "\"" + v + "\"";
         if (v is IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Select(Text)) + "]";
-        if (v is VehicleMesh || v is PlayerMats || v is Sprites) return v.GetType().Name;
+        Type t = v.GetType();
+        if (t.IsClass && !t.Namespace?.StartsWith("System") == true || t.IsClass && t.Namespace == null)
+            return "{" + string.Join(", ", t.GetFields().Select(f => f.Name + "=" + Text(f.GetValue(v)))) + "}";
         return Convert.ToString(v, CultureInfo.InvariantCulture);
     }
 }

@@ -57,6 +57,7 @@ static class Scenes
         select.RiderAni = Anim(Obj("MenuRider", select.gameObject), "animations");
         select.Mang = manager;
         select.boots = Add<SkinnedMeshRenderer>("MenuBoots", select.gameObject);
+        select.boots.sharedMaterial = new Material("MenuBoots");
     }
 
     static void Menu()
@@ -155,6 +156,8 @@ static class Scenes
         Set(bar, "uniqueGameId", "trials-quad");
         Set(bar, "showAndroid", true);
         Set(bar, "showWindows", true);
+        Set(bar, "googleMoreGames", "http://example.com/android");
+        Set(bar, "windowsMoreGames", "http://example.com/windows");
 
         WebLocationChecker checker = Add<WebLocationChecker>("WebLocationChecker");
         checker.domainMustContain = new[] { "example.com", "example.org" };

@@ -254,11 +254,11 @@ public static class PhotonServer
         return p;
     }
 
-    /// <summary>Another player joins the local player's room; its ID, or 0 when there is no room or no seat.</summary>
+    /// <summary>Another player joins the local player's room; its ID, or 0 when there is none open with a seat.</summary>
     public static int Join(string playerName, Hashtable properties)
     {
         Room r = PhotonNetwork.room;
-        if (r == null || r.players.Count >= r.maxPlayers) return 0;
+        if (r == null || !r.open || r.players.Count >= r.maxPlayers) return 0;
         PhotonPlayer p = Player(playerName, properties);
         r.Enter(p);
         Engine.Later(() => Engine.Broadcast("OnPhotonPlayerConnected", p));

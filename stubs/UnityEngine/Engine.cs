@@ -132,8 +132,13 @@ namespace UnityEngine
             if (m == null) return null;
             ParameterInfo[] ps = m.GetParameters();
             object[] args = new object[ps.Length];
+            if (ps.Length == 1 && arg == null)
+            {
+                Console.WriteLine("Failed to call " + b.GetType().Name + "." + name + ": it takes a parameter");
+                return null;
+            }
             if (ps.Length == 1)
-                args[0] = arg == null || ps[0].ParameterType.IsInstanceOfType(arg) ? arg : Convert.ChangeType(arg, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
+                args[0] = ps[0].ParameterType.IsInstanceOfType(arg) ? arg : Convert.ChangeType(arg, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
             try { return m.Invoke(b, args); }
             catch (TargetInvocationException e)
             {
@@ -323,7 +328,7 @@ namespace UnityEngine
         public static bool Touch(GameObject a, GameObject b)
         {
             Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
-            if (ca == null || cb == null || !Live(ca) || !Live(cb) || Ignored(ca, cb)) return false;
+            if (ca == null || cb == null || !Live(ca) || !Live(cb) || Ignored(ca, cb) || Pair(ca, cb) != null) return false;
             touching.Add(new[] { ca, cb });
             Contact(ca, cb, "Enter");
             return true;
@@ -332,11 +337,16 @@ namespace UnityEngine
         public static bool Untouch(GameObject a, GameObject b)
         {
             Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
-            Collider[] pair = touching.FirstOrDefault(p => (p[0] == ca && p[1] == cb) || (p[0] == cb && p[1] == ca));
+            Collider[] pair = Pair(ca, cb);
             if (pair == null) return false;
             touching.Remove(pair);
             Contact(ca, cb, "Exit");
             return true;
+        }
+
+        static Collider[] Pair(Collider a, Collider b)
+        {
+            return touching.FirstOrDefault(p => (p[0] == a && p[1] == b) || (p[0] == b && p[1] == a));
         }
 
         /// <summary>A mouse click at a screen point, seen by the next frame's OnGUI.</summary>
