@@ -121,9 +121,9 @@ static class Program
             + Text(g.transform.Cast<Transform>().Select(t => t.name + (t.gameObject.activeSelf ? "" : "(inactive)"))));
         foreach (Component c in g.GetComponents<Component>().Where(c => !(c is Transform)))
         {
-            var fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
+            var fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
                 .Where(f => f.Name != "gameObject").Select(f => f.Name + "=" + Text(f.GetValue(c)));
-            var properties = c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
+            var properties = c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
                 .Where(p => p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(UnityEngine.Object) && p.GetIndexParameters().Length == 0 && !p.Name.StartsWith("material"))
                 .Select(p => p.Name + "=" + Text(p.GetValue(c)));
             Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", fields.Concat(properties)));
@@ -132,6 +132,7 @@ static class Program
 
     static string Text(object v)
     {
+        if (v is Material m) return m.name + "(" + Text(m.mainTexture) + ")";
         if (v is UnityEngine.Object o) return o ? o.name : "null";
         if (v is string || v == null) return v == null ? "null" : "\"" + v + "\"";
         if (v is IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Select(Text)) + "]";

@@ -15,6 +15,7 @@ static class Scenes
 
     static void Loading()
     {
+        Obj("Main Camera", null, 0, 0, "MainCamera").AddComponent<AudioListener>();
         LoadingControler loading = Add<LoadingControler>("Loading");
         loading.LoadingText = Label("LoadingLabel", loading.gameObject, "Loading");
         loading.loadingText1 = "Loading.";

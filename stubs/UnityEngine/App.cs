@@ -121,7 +121,7 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
     }
 
-    public static class AudioListener
+    public class AudioListener : Behaviour
     {
         public static float volume = 1;
     }
