@@ -32,9 +32,12 @@ static class Program
         PlayerPrefs.Save();
     }
 
+    /// <summary>The active object of that name, or with NAME#N the Nth one.</summary>
     static GameObject Find(string name)
     {
-        GameObject g = GameObject.Find(name);
+        string[] n = name.Split('#');
+        GameObject g = n.Length == 1 ? GameObject.Find(name)
+            : UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(o => o.name == n[0]).ElementAtOrDefault(int.Parse(n[1]) - 1);
         if (!g) Console.WriteLine("no active object " + name);
         return g;
     }
@@ -62,8 +65,8 @@ static class Program
             case "show":
                 if (w.Length == 1)
                     foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>()) Console.WriteLine("label " + l.transform.parent.name + "/" + l.name + ": " + l.text);
-                else if (Find(string.Join(" ", w.Skip(1))))
-                    Show(GameObject.Find(string.Join(" ", w.Skip(1))));
+                else if (Find(string.Join(" ", w.Skip(1))) is GameObject shown && shown)
+                    Show(shown);
                 break;
             case "net": Net(w); break;
             default: Console.WriteLine("unknown command " + w[0]); break;

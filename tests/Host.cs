@@ -13,7 +13,7 @@ static class Host
     public static string Prefs(params string[] lines)
     {
         string path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
-        File.WriteAllLines(path, lines.Select(l => l.Replace(' ', '\t')));
+        File.WriteAllLines(path, lines.Select(l => l.Split(' ')).Select(p => string.Join(" ", p.SkipLast(2)) + "\t" + p[^2] + "\t" + p[^1]));
         return path;
     }
 

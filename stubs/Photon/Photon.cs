@@ -239,11 +239,11 @@ public static class PhotonServer
 {
     static Dictionary<string, PhotonPlayer> others = new Dictionary<string, PhotonPlayer>();
 
-    public static void CreateRoom(string roomName, string playerName, Hashtable properties)
+    public static void CreateRoom(string roomName, string playerName, Hashtable roomProperties)
     {
-        Room r = new Room { name = roomName, maxPlayers = 4 };
+        Room r = new Room { name = roomName, maxPlayers = 4, customProperties = roomProperties };
         PhotonNetwork.rooms.Add(r);
-        r.Enter(Player(playerName, properties));
+        r.Enter(Player(playerName, new Hashtable()));
     }
 
     static PhotonPlayer Player(string playerName, Hashtable properties)
