@@ -63,6 +63,14 @@ public class MultiplayerTests
     }
 
     [Fact]
+    public void RoomCountdownStopsWhenTheOtherPlayerLeaves()
+    {
+        string output = Host.Run(Room + Ann + "wait 1; net leave Ann; wait 16; show LobbyCountDownLable; show LobbyTimerLable");
+        Assert.Contains("text=\"Race will Start in: 14\"", Host.Shown(output, "LobbyCountDownLable"));
+        Assert.Contains("text=\"Waiting For Players\"", Host.Shown(output, "LobbyTimerLable"));
+    }
+
+    [Fact]
     public void LaterFasterFinishIsPaidForItsPlace()
     {
         string output = Host.Run(Room + Ann + Go + "net set Ann time=50.5; net rpc Ann onPlayerFinishesLevel 2; wait 0.1; touch MultiPlayerBodyTriger Finish; wait 1.2; show");
