@@ -23,7 +23,7 @@ public class MultiplayerTests
         string output = Host.Run("load 2; wait 0.1; show ConectionStatus; wait 1.1; show Play; send MultiplayerGameController Join; "
             + "send MultiplayerGameController JoinRandom; wait 0.1; show Nameplate1; send MultiplayerGameController LeaveRoom; wait 0.1; show MultiplayerMenu; "
             + "net room Arena Ann; net set Ann Colour=1,0,0; send MultiplayerGameController JoinRandom; wait 0.1; net join Bob Colour=0,0,1; wait 0.1; show; "
-            + "net leave Ann; wait 0.1; show Nameplate1; show Nameplate2; press Escape; wait 0.1; release Escape; show ConectionStatus; press Escape; wait 0.1; show LevelSelect");
+            + "net leave Ann; wait 0.1; show Nameplate1; show Nameplate2; press Escape; wait 0.1; release Escape; show ConectionStatus; press Escape; wait 0.1; show LevelSelect; send Level1 LoadLevel; wait 0.1; show Star1");
         Assert.Contains("text=\"Disconnected\"", output);
         Assert.Contains("Play active=True", output);
         Assert.Contains("Game does not exist", output);
@@ -35,6 +35,7 @@ public class MultiplayerTests
         Assert.Contains("_playerName=\"Bob\"", Host.Shown(output, "Nameplate2"));
         Assert.Contains("text=\"Connected\"", Host.Shown(output, "ConectionStatus"));
         Assert.Contains("LevelSelect active=True", output);
+        Assert.Contains("Star1 active=True", output);
     }
 
     [Fact]

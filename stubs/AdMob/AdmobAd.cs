@@ -4,7 +4,7 @@ using System;
 public class AdmobAd
 {
     public enum BannerAdType { SmartBanner }
-    public enum AdLayout { Top, Bottom }
+    public enum AdLayout { Top }
 
     static AdmobAd instance;
     public static AdmobAd Instance() { return instance ?? (instance = new AdmobAd()); }

@@ -23,8 +23,8 @@ namespace ExitGames.Client.Photon
 }
 
 public enum ConnectionState { Disconnected, Connecting, Connected }
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
-public enum CloudRegionCode { eu, us, asia, jp, au, none }
+public enum PhotonTargets { All, AllBuffered, AllViaServer }
+public enum CloudRegionCode { none }
 
 public static class PhotonHandler
 {
@@ -82,11 +82,11 @@ public class PhotonView : MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        if (target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer)
+        if (target == PhotonTargets.AllBuffered)
             PhotonNetwork.room.buffered.Add(PhotonNetwork.player);
-        if (target == PhotonTargets.AllViaServer || target == PhotonTargets.AllBufferedViaServer)
+        if (target == PhotonTargets.AllViaServer)
             Engine.Later(() => Receive(methodName, parameters));
-        else if (target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered && (target != PhotonTargets.MasterClient || PhotonNetwork.isMasterClient))
+        else
             Receive(methodName, parameters);
     }
 
@@ -104,7 +104,7 @@ public class PhotonView : MonoBehaviour
             MethodInfo m = RpcMethod(b, methodName);
             if (m == null) continue;
             try { m.Invoke(b, parameters); }
-            catch (TargetInvocationException e) { Engine.Errors.Add(e.InnerException.ToString()); Console.WriteLine("Exception in RPC " + methodName + ": " + e.InnerException); }
+            catch (TargetInvocationException e) { Console.WriteLine("Exception in RPC " + methodName + ": " + e.InnerException); }
             return true;
         }
         return false;

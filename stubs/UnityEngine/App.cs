@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool multiTouchEnabled;
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
-        public static bool GetKey(KeyCode k) { return held.Contains(k); }
         public static bool anyKey { get { return held.Count > 0; } }
         internal static void Press(KeyCode k) { if (held.Add(k)) nextDown.Add(k); }
         internal static void Release(KeyCode k) { if (held.Remove(k)) nextUp.Add(k); }

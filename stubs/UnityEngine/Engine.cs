@@ -32,7 +32,6 @@ namespace UnityEngine
         public static Dictionary<string, int> Layers = new Dictionary<string, int> { { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 } };
         /// <summary>How long LoadLevelAsync takes, in seconds.</summary>
         public static float LoadSeconds;
-        public static List<string> Errors = new List<string>();
         static List<Action> later = new List<Action>();
 
         /// <summary>Runs an outside service's answer at the start of the next frame, never inside the call.</summary>
@@ -142,9 +141,7 @@ namespace UnityEngine
             try { return m.Invoke(b, args); }
             catch (TargetInvocationException e)
             {
-                string line = "Exception in " + b.GetType().Name + "." + name + ": " + e.InnerException;
-                Errors.Add(line);
-                Console.WriteLine(line);
+                Console.WriteLine("Exception in " + b.GetType().Name + "." + name + ": " + e.InnerException);
                 return null;
             }
         }
@@ -176,7 +173,7 @@ namespace UnityEngine
             c.wait = null;
             bool more;
             try { more = c.routine.MoveNext(); }
-            catch (Exception e) { Errors.Add(e.ToString()); Console.WriteLine("Exception in coroutine: " + e); more = false; }
+            catch (Exception e) { Console.WriteLine("Exception in coroutine: " + e); more = false; }
             if (!more) { c.done = true; return; }
             object y = c.routine.Current;
             if (y is WaitForSeconds w) c.resumeAt = Time.time + w.seconds - 0.0001f;

@@ -55,7 +55,7 @@ namespace UnityEngine
         }
     }
 
-    public struct RaycastHit { public Vector3 point; }
+    public struct RaycastHit { }
 
     public class Collider : Component
     {
@@ -72,8 +72,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Collision(Collider other) { collider = other; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
