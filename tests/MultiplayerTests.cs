@@ -43,12 +43,13 @@ public class MultiplayerTests
     {
         string prefs = Host.Prefs();
         string output = Host.Run(Room + Ann.Replace("Loaded=true", "Loaded=false") + "net join Bob Colour=0,0,1 Loaded=true time=0.0; wait 15.2; show LobbyTimerLable; net set Ann Loaded=true; "
-            + "wait 1; show CountDownLable; wait 3; show CountDownLable; net join Dan; send MultiplayerGameController AccelerateStart; wait 0.1; show RearWheel; "
+            + "wait 1; show CountDownLable; wait 3; show CountDownLable; show Star1; show TutorialText; net join Dan; send MultiplayerGameController AccelerateStart; wait 0.1; show RearWheel; "
             + "touch CheckpointA Body; touch MultiPlayerBodyTriger Ground; wait 0.1; press Space; wait 0.1; show MulitplayerQuad(Clone); touch MultiPlayerBodyTriger Finish; wait 0.1; "
             + "show GameCountDownLable; net set Ann time=9.5; net rpc Ann onPlayerFinishesLevel 2; wait 30; net rpc Bob onPlayerFinishesLevel 3; wait 0.1; show; wait 10; net join Dan; show LobbyNameLable", prefs);
         Assert.Contains("text=\"Waiting For loading...\"", output);
         Assert.Contains("text=\"3\"", output);
         Assert.Contains("text=\"GO\"", Host.Shown(output, "CountDownLable"));
+        Assert.Contains("no active object Star1\nno active object TutorialText", output);
         Assert.Contains("Dan found no room to join", output);
         Assert.Contains("angularVelocity=(0.00, 0.00, -5.28)", Host.Shown(output, "RearWheel"));
         Assert.Contains("MulitplayerQuad(Clone) active=True position=(40.00, 1.00, 0.00)", output);

@@ -11,7 +11,7 @@ public class PortalTests
         Assert.Contains("FOG: get user 0", output);
         Assert.Contains("bottomAnchor={relative=0.09}", Host.Shown(output, "LevelSelect"));
         Assert.Contains("bottomAnchor={relative=0.09}", Host.Shown(output, "MultiplayerMenu"));
-        Assert.Contains("OpenURL: http://www.freeonlinegames.com\nBranding Bar: Opening", output);
+        Assert.Matches("OpenURL: (http[^\n]+)\nBranding Bar: Opening \\1\n", output);
         Assert.Contains("OpenURL: portal home page", output);
         Assert.Contains("OpenURL: http://example.com/android\nOpenURL: http://example.com/windows\n", output);
         Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(output, "OpenURL: http").Count);
