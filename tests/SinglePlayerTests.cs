@@ -143,8 +143,8 @@ public class SinglePlayerTests
             + "send QuadColourSelect AdvanceQuad; send QuadColourSelect Save; send Level1 LoadLevel; wait 0.1; show Meshes", prefs);
         Assert.Contains("sharedMaterial=Quad SunYellow(SunYellow)", Host.Shown(output, "MenuQuad"));
         Assert.Contains("(BootsWhite)", Host.Shown(output, "MenuBoots"));
-        Assert.Contains("MeshRenderer: enabled=True, sharedMaterial=Quad FlameRed(FlameRed)", Host.Shown(output, "Meshes"));
-        Assert.Contains("MeshRenderer: enabled=True, sharedMaterial=Boots(BootsWhite)", Host.Shown(output, "Meshes"));
+        Assert.Contains("MeshRenderer: sharedMaterial=Quad FlameRed(FlameRed)", Host.Shown(output, "Meshes"));
+        Assert.Contains("MeshRenderer: sharedMaterial=Boots(BootsWhite)", Host.Shown(output, "Meshes"));
         Assert.Contains("QuadCol\ti\t1", File.ReadAllText(prefs));
         Assert.Contains("sharedMaterial=Quad FlameRed", Host.Shown(Host.Run("wait 0.1; show MenuQuad", prefs), "MenuQuad"));
     }

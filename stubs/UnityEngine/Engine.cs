@@ -188,7 +188,6 @@ namespace UnityEngine
                 if (c.done || c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
                 if ((c.wait is WaitForEndOfFrame) != endOfFrame) continue;
                 if (c.wait is AsyncOperation op && !op.isDone) continue;
-                if (c.wait is Coroutine inner && !inner.done) continue;
                 if (c.wait == null && c.resumeAt >= Time.time) continue;
                 if (Time.time >= c.resumeAt) Step(c);
             }

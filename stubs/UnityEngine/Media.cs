@@ -109,7 +109,6 @@ namespace UnityEngine
     {
         Material[] shared = new Material[1];
         bool own;
-        public bool enabled = true;
         public Material sharedMaterial { get { return shared[0]; } set { shared[0] = value; own = false; } }
         public Material material { get { return materials[0]; } set { shared[0] = value; } }
         public Material[] materials
