@@ -61,7 +61,6 @@ public class Room
     public int maxPlayers;
     public Hashtable customProperties = new Hashtable();
     internal List<PhotonPlayer> players = new List<PhotonPlayer>();
-    internal List<PhotonPlayer> buffered = new List<PhotonPlayer>();
     internal int lastId;
 
     public void SetCustomProperties(Hashtable properties)
@@ -82,8 +81,6 @@ public class PhotonView : MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        if (target == PhotonTargets.AllBuffered)
-            PhotonNetwork.room.buffered.Add(PhotonNetwork.player);
         if (target == PhotonTargets.AllViaServer)
             Engine.Later(() => Receive(methodName, parameters));
         else
@@ -211,7 +208,9 @@ public static class PhotonNetwork
 
     public static void SetPlayerCustomProperties(Hashtable properties) { player.SetCustomProperties(properties); }
 
-    public static void RemoveRPCs(PhotonPlayer p) { if (room != null) room.buffered.RemoveAll(x => x == p); }
+    /// <summary>Buffered RPCs are replayed only to players who join later, and the other players here run no
+    /// game code, so the server keeps none to remove.</summary>
+    public static void RemoveRPCs(PhotonPlayer p) { }
 
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
     {

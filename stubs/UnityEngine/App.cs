@@ -44,7 +44,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static int loadedLevel;
         public static void LoadLevel(int index) { Engine.LoadLevel(index); }
         public static AsyncOperation LoadLevelAsync(int index) { return Engine.LoadLevelAsync(index); }
         public static void ExternalEval(string script) { Console.WriteLine("ExternalEval: " + script); }

@@ -146,12 +146,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sends a message by name, as Unity does; false when no method has that name.</summary>
-        internal static bool Send(MonoBehaviour b, string name, object arg = null)
+        /// <summary>Sends a message by name, as Unity does; nothing happens when no method has that name.</summary>
+        internal static void Send(MonoBehaviour b, string name, object arg = null)
         {
-            if (Find(b.GetType(), name, arg) == null) return false;
             if (Call(b, name, arg) is IEnumerator e) StartCoroutine(b, e);
-            return true;
         }
 
         internal static void Broadcast(string name, object arg = null)
@@ -289,7 +287,6 @@ namespace UnityEngine
             List<GameObject> survivors = objects.Where(g => g.transform.root.gameObject.keep).ToList();
             foreach (GameObject g in objects.Where(g => g.transform.parent_ == null && !g.keep).ToArray()) Object.Destroy(g);
             Flush();
-            Application.loadedLevel = n;
             Build(Scenes[n]);
             Flush();
             foreach (GameObject g in survivors.Where(g => g.activeInHierarchy))
