@@ -7,9 +7,11 @@ public class Booster : MonoBehaviour
 	void OnTriggerEnter( Collider other )
 	{
 		// Boosts again on every fresh entry by the player.
-		if(other.tag == "Player" && Motorcycle_Controller.Instance != null)
+		// Boosts the bike whose collider entered, not the last bike to wake.
+		Motorcycle_Controller bike = other.transform.root.GetComponent<Motorcycle_Controller>();
+		if(other.tag == "Player" && bike != null)
 		{
-			Motorcycle_Controller.Instance.Boost( _BoostAmount );
+			bike.Boost( _BoostAmount );
 			Debug.Log("boost");
 		}
 	}

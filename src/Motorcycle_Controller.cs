@@ -165,11 +165,7 @@ public class Motorcycle_Controller : MonoBehaviour {
             }
 
             //Update Audio
-            if (crashed)
-            {
-                _IdleAudio.volume = 0;
-            }
-            else if (accelerate || brake)
+            if (accelerate || brake)
             {
                 // Pitch rises with the square of the rear wheel spin and the frame time, then is
                 // clamped to 1..1.5. For example, spin 30 with speed 52.8 at 0.02s gives
@@ -208,6 +204,11 @@ public class Motorcycle_Controller : MonoBehaviour {
         }
         else
         {
+            // Crashed clears isControllable, so the engine is muted here.
+            if (crashed)
+            {
+                _IdleAudio.volume = 0;
+            }
             //Reset the input
             accelerate = false;
             brake = false;

@@ -96,7 +96,6 @@ public class MultiplayerGameController : MonoBehaviour
         roomDetails["CountDownTime"] = 0f;
         roomDetails["Level"] = 0;
 
-        FindObjectOfType<QuadColourSelect>().Init();
         // Delays the connection by one second rather than connecting from Awake.
         Invoke ("Connect" , 1.0f);
 
@@ -126,6 +125,8 @@ public class MultiplayerGameController : MonoBehaviour
         playerDetails["Colour"] = new Vector3(0,0,255);
         playerDetails["QuadColour"] = "SportGreen";
         PhotonNetwork.player.SetCustomProperties(playerDetails);  
+        // Publishes the saved colour over the defaults above.
+        FindObjectOfType<QuadColourSelect>().Init();
     }
 
     #endregion
@@ -619,10 +620,13 @@ public class MultiplayerGameController : MonoBehaviour
         roomUI.SetActive(false);
         raceCompleate.SetActive(false);
         
-        // Frees every opponent icon slot, since room membership is gone.
+        // Frees and hides every opponent icon slot, since room membership is gone.
         Quadids[0] = -1;
         Quadids[1] = -1;
         Quadids[2] = -1;
+        opponentQuads[0].gameObject.SetActive(false);
+        opponentQuads[1].gameObject.SetActive(false);
+        opponentQuads[2].gameObject.SetActive(false);
         
         GameCountDownLable.text = string.Empty;
         AdmobAd.Instance().DestroyBannerAd();
@@ -645,6 +649,9 @@ public class MultiplayerGameController : MonoBehaviour
         Quadids[0] = -1;
         Quadids[1] = -1;
         Quadids[2] = -1;
+        opponentQuads[0].gameObject.SetActive(false);
+        opponentQuads[1].gameObject.SetActive(false);
+        opponentQuads[2].gameObject.SetActive(false);
 		_play.SetActive(false);
         
         GameCountDownLable.text = string.Empty;

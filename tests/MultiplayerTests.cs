@@ -23,7 +23,8 @@ public class MultiplayerTests
         string output = Host.Run("load 2; wait 0.1; show ConectionStatus; wait 1.1; show Play; send MultiplayerGameController Join; "
             + "send MultiplayerGameController JoinRandom; wait 0.1; show Nameplate1; send MultiplayerGameController LeaveRoom; wait 0.1; show MultiplayerMenu; "
             + "net room Arena Ann; net set Ann Colour=1,0,0; send MultiplayerGameController JoinRandom; wait 0.1; net join Bob Colour=0,0,1; wait 0.1; show; "
-            + "net leave Ann; wait 0.1; show Nameplate1; show Nameplate2; press Escape; wait 0.1; release Escape; show ConectionStatus; press Escape; wait 0.1; show LevelSelect; send Level1 LoadLevel; wait 0.1; show Star1");
+            + "net leave Ann; wait 0.1; show Nameplate1; show Nameplate2; press Escape; wait 0.1; release Escape; show ConectionStatus; "
+            + "net leave Bob; send MultiplayerGameController Host; wait 0.1; net join Cat Colour=0,1,0 Loaded=true time=0.0; wait 18.4; show OpponentQuad2; press Escape; wait 0.1; release Escape; press Escape; wait 0.1; show LevelSelect; send Level1 LoadLevel; wait 0.1; show Star1");
         Assert.Contains("text=\"Disconnected\"", output);
         Assert.Contains("Play active=True", output);
         Assert.Contains("Game does not exist", output);
@@ -34,6 +35,7 @@ public class MultiplayerTests
         Assert.Contains("Id=2", Host.Shown(output, "Nameplate1"));
         Assert.Contains("_playerName=\"Bob\"", Host.Shown(output, "Nameplate2"));
         Assert.Contains("text=\"Connected\"", Host.Shown(output, "ConectionStatus"));
+        Assert.Contains("no active object OpponentQuad2", output);
         Assert.Contains("LevelSelect active=True", output);
         Assert.Contains("Star1 active=True", output);
     }
@@ -83,12 +85,15 @@ public class MultiplayerTests
     [Fact]
     public void OtherPlayersBikesAreFrozenTaggedAndWearTheirColour()
     {
-        string output = Host.Run(Room + Ann + Go + "net spawn Ann MulitplayerQuad; wait 0.1; show NameTag; show Meshes#2; show Body#2; show OpponentQuad1");
+        string output = Host.Run(Room + Ann + Go + "net spawn Ann MulitplayerQuad; wait 0.1; show NameTag; show Meshes#2; show Body#2; show OpponentQuad1; "
+            + "touch Booster Body; show FrontWheel#2; show FrontWheel");
         Assert.Contains("tag=Opponent", Host.Shown(output, "NameTag"));
         Assert.Contains("Text=\"Ann\"", Host.Shown(output, "NameTag"));
         Assert.Contains("sharedMaterial=_vehicle(FlameRed)", Host.Shown(output, "Meshes"));
         Assert.Contains("constraints=FreezePositionX, FreezePositionY, FreezePositionZ, FreezeRotationX, FreezeRotationY, FreezeRotationZ", Host.Shown(output, "Body"));
         Assert.Contains("color=RGBA(1.000, 0.000, 0.000, 1.000)", Host.Shown(output, "OpponentQuad1"));
+        Assert.Contains("maxAngularVelocity=105.6", Host.Shown(output, "FrontWheel"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "maxAngularVelocity=105.6"));
     }
 
     [Fact]
@@ -102,7 +107,7 @@ public class MultiplayerTests
     [Fact]
     public void ChosenColourIsPublished()
     {
-        string output = Host.Run("load 2; wait 1.2; send QuadColourSelect LowerQuad; send QuadColourSelect Save; send MultiplayerGameController Host; wait 0.1; show PlateIcon1");
+        string output = Host.Run(Room + "show PlateIcon1", Host.Prefs("QuadCol i 3"));
         Assert.Contains("color=RGBA(1.000, 1.000, 0.000, 1.000)", Host.Shown(output, "PlateIcon1"));
     }
 }

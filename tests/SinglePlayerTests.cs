@@ -71,9 +71,10 @@ public class SinglePlayerTests
     [Fact]
     public void CrashTurnsTheRiderIntoARagdollAndPauseLeavesTheLevel()
     {
-        string output = Host.Run(Ride + "touch BodyTrigger Ground; wait 0.1; show Head; show Motorcycle; show Main Camera; show CrashScreen; "
+        string output = Host.Run(Ride + "touch BodyTrigger Ground; wait 0.1; show Head; show IdleAudio; show Motorcycle; show Main Camera; show CrashScreen; "
             + "send LevelSelectButtonPress ButtonPress; wait 0.1; show Motorcycle; show InGameGUI; show Levels");
         Assert.Contains("isKinematic=False", Host.Shown(output, "Head"));
+        Assert.Contains("volume=0,", Host.Shown(output, "IdleAudio"));
         Assert.Contains("isControllable=False, speed=52.8, groundedWeightFactor=17.6, inAirRotationSpeed=8.8, wheelieStrength=15, jumpPower=1000, crash=True, crashed=True", output);
         Assert.Contains("target=null", Host.Shown(output, "Main Camera"));
         Assert.Contains("active=True", Host.Shown(output, "CrashScreen"));
