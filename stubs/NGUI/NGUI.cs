@@ -46,7 +46,6 @@ public abstract class UITweener : MonoBehaviour
     bool begun;
 
     protected abstract void Sample(float f);
-    public abstract void SetStartToCurrentValue();
 
     void Update()
     {
@@ -71,14 +70,13 @@ public class TweenPosition : UITweener
 {
     public Vector3 from, to;
     protected override void Sample(float f) { transform.localPosition = from + (to - from) * f; }
-    public override void SetStartToCurrentValue() { from = transform.localPosition; }
+    public void SetStartToCurrentValue() { from = transform.localPosition; }
 }
 
 public class TweenScale : UITweener
 {
     public Vector3 from = Vector3.one, to = Vector3.one;
     protected override void Sample(float f) { transform.localScale = from + (to - from) * f; }
-    public override void SetStartToCurrentValue() { from = transform.localScale; }
 }
 
 public class TweenColor : UITweener
@@ -88,5 +86,4 @@ public class TweenColor : UITweener
     {
         GetComponent<UIWidget>().color = new Color(from.r + (to.r - from.r) * f, from.g + (to.g - from.g) * f, from.b + (to.b - from.b) * f, from.a + (to.a - from.a) * f);
     }
-    public override void SetStartToCurrentValue() { from = GetComponent<UIWidget>().color; }
 }

@@ -29,7 +29,7 @@ namespace UnityEngine
 
         /// <summary>Scene builders by build index.</summary>
         public static Dictionary<int, Action> Scenes = new Dictionary<int, Action>();
-        public static Dictionary<string, int> Layers = new Dictionary<string, int> { { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 } };
+        public static Dictionary<string, int> Layers = new Dictionary<string, int>();
         /// <summary>How long LoadLevelAsync takes, in seconds.</summary>
         public static float LoadSeconds;
         static List<Action> later = new List<Action>();
@@ -312,8 +312,8 @@ namespace UnityEngine
             }
             else
             {
-                a.gameObject.SendMessage("OnCollision" + phase, new Collision(b));
-                b.gameObject.SendMessage("OnCollision" + phase, new Collision(a));
+                a.gameObject.SendMessage("OnCollision" + phase, new Collision());
+                b.gameObject.SendMessage("OnCollision" + phase, new Collision());
             }
         }
 
@@ -348,8 +348,7 @@ namespace UnityEngine
         public static void Release(KeyCode k) { Input.Release(k); }
     }
 
-    public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -357,11 +356,11 @@ namespace UnityEngine
         internal float resumeAt;
         internal bool done;
     }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public class AsyncOperation : YieldInstruction { public bool isDone; }
+    public sealed class WaitForEndOfFrame { }
+    public class AsyncOperation { public bool isDone; }
 }

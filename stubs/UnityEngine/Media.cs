@@ -85,8 +85,8 @@ namespace UnityEngine
 
     public class Texture : Object { }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum FilterMode { Bilinear }
+    public enum TextureWrapMode { Clamp }
 
     public class Texture2D : Texture
     {

@@ -97,7 +97,6 @@ namespace UnityEngine
             return Engine.Subtree(this).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
-        public void SendMessage(string method) { SendMessage(method, null); }
         public void SendMessage(string method, object value)
         {
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
@@ -109,7 +108,7 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public virtual Transform transform { get { return gameObject.transform; } }
+        public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
@@ -155,7 +154,6 @@ namespace UnityEngine
         Quaternion localRotation_ = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public override Transform transform { get { return this; } }
         public Transform parent
         {
             get { return parent_; }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     [System.Flags]
     public enum RigidbodyConstraints
@@ -17,7 +17,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         Vector3 angular;
-        public float mass = 1;
         public float maxAngularVelocity = 7;
         public RigidbodyConstraints constraints;
         public bool freezeRotation;
@@ -32,8 +31,7 @@ namespace UnityEngine
 
         Vector3 Change(Vector3 v, ForceMode mode, int frozen)
         {
-            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) v = v * Time.fixedDeltaTime;
-            if (mode == ForceMode.Force || mode == ForceMode.Impulse) v = v / mass;
+            if (mode == ForceMode.Force) v = v * Time.fixedDeltaTime;
             int c = (int)constraints;
             return new Vector3((c & frozen) != 0 ? 0 : v.x, (c & frozen * 2) != 0 ? 0 : v.y, (c & frozen * 4) != 0 ? 0 : v.z);
         }
@@ -68,11 +66,7 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
     }
 
-    public class Collision
-    {
-        public Collider collider;
-        public Collision(Collider other) { collider = other; }
-    }
+    public class Collision { }
 
     public static class Physics
     {
