@@ -362,5 +362,5 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame { }
-    public class AsyncOperation { public bool isDone; }
+    public class AsyncOperation { internal bool isDone; }
 }
