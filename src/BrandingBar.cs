@@ -67,9 +67,9 @@ public class BrandingBar : MonoBehaviour
 	/// animation.
 	/// </summary>
 	private int column=0;
-	private int row=13;
+	private int row=12;
 
-	private Rect miniLogoRect = new Rect(5,Screen.height-45,64,45);
+	private Rect miniLogoRect;
 	private int counter=0;
 	private Texture _stripe;
 	private Texture androidLogo;
@@ -222,6 +222,8 @@ public class BrandingBar : MonoBehaviour
 
 		// The bar takes the bottom 50 pixels of the screen.
 		int startY = Screen.height-50;
+		// Placed here, not at construction, so it follows the height that Awake enlarged.
+		miniLogoRect = new Rect(5,Screen.height-45,64,45);
 	    GUI.skin.textArea.normal.background = null;
         GUI.skin.textArea.active.background=null;
         GUI.skin.button.normal.background=null;
@@ -262,7 +264,7 @@ public class BrandingBar : MonoBehaviour
 			Debug.Log ("Branding Bar: Opening " + moreGamesURL);
 		}
 
-		// Logo animation: one row step every 9 calls, from row 13 down to 0, then a hold until the
+		// Logo animation: one row step every 9 calls, from row 12 down to 0, then a hold until the
 		// counter reaches 200, then a restart at row 12.
 		counter++;
 
@@ -342,22 +344,22 @@ public class BrandingBar : MonoBehaviour
 		miniLogo = Resources.Load("miniLogo_Sprite") as Texture;
 		_gradient1 = new Texture2D(10, 1);
 
-		_gradient1.SetPixel(1, 1, new Color(152, 0, 0));
-		_gradient1.SetPixel(2, 1, new Color(255, 153, 0));
-		_gradient1.SetPixel(3, 1, new Color(255, 204, 0));
-		_gradient1.SetPixel(4, 1, new Color(153, 204, 0));
-		_gradient1.SetPixel(5, 1, new Color(0,153, 255));
-		_gradient1.SetPixel(6, 1, new Color(0,0, 204));
-		_gradient1.SetPixel(7, 1, new Color(102,0, 153));
-		_gradient1.SetPixel(8, 1, new Color(152,0,0));
-		_gradient1.SetPixel(9, 1, new Color(152,0,0));
-		_gradient1.SetPixel(10, 1, new Color(152,0,0));
+		_gradient1.SetPixel(1, 1, new Color(152/255f, 0, 0));
+		_gradient1.SetPixel(2, 1, new Color(255/255f, 153/255f, 0));
+		_gradient1.SetPixel(3, 1, new Color(255/255f, 204/255f, 0));
+		_gradient1.SetPixel(4, 1, new Color(153/255f, 204/255f, 0));
+		_gradient1.SetPixel(5, 1, new Color(0,153/255f, 255/255f));
+		_gradient1.SetPixel(6, 1, new Color(0,0, 204/255f));
+		_gradient1.SetPixel(7, 1, new Color(102/255f,0, 153/255f));
+		_gradient1.SetPixel(8, 1, new Color(152/255f,0,0));
+		_gradient1.SetPixel(9, 1, new Color(152/255f,0,0));
+		_gradient1.SetPixel(10, 1, new Color(152/255f,0,0));
 		_gradient1.filterMode = FilterMode.Bilinear;
 		_gradient1.wrapMode = TextureWrapMode.Clamp;
 		_gradient1.Apply();
 		
 		_gradient2 = new Texture2D(1, 1);
-		_gradient2.SetPixel(1, 1, new Color(152, 0, 0));
+		_gradient2.SetPixel(1, 1, new Color(152/255f, 0, 0));
 
 		_gradient2.wrapMode = TextureWrapMode.Clamp;
 		_gradient2.Apply();

@@ -579,10 +579,10 @@ public class MultiplayerGameController : MonoBehaviour
             PhotonNetwork.player.SetCustomProperties(playerDetails);
             _state = GameState.RaceCountdown;
             TriggerRPC("onPlayerFinishesLevel", PhotonTargets.AllViaServer ,PhotonNetwork.player.ID);
-            if(PhotonNetwork.isMasterClient)
+            if(PhotonNetwork.isMasterClient && _playersFinished == 0)
             {
                 // Only the master's value matters, since it overwrites the shared countdown for
-                // the others.
+                // the others. A countdown that an earlier finisher started is not restarted.
                 _Countdown =30;
             }
             inGameUI.SetActive(false);

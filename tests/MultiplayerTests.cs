@@ -77,9 +77,10 @@ public class MultiplayerTests
     [Fact]
     public void LaterFasterFinishIsPaidForItsPlace()
     {
-        string output = Host.Run(Room + Ann + Go + "net set Ann time=50.5; net rpc Ann onPlayerFinishesLevel 2; wait 0.1; touch MultiPlayerBodyTriger Finish; wait 1.2; show");
+        string output = Host.Run(Room + Ann + "net join Bob Colour=0,0,1 Loaded=true time=0.0; " + Go + "net set Ann time=50.5; net rpc Ann onPlayerFinishesLevel 2; wait 5; touch MultiPlayerBodyTriger Finish; wait 1.2; show");
         Assert.Contains("label WinPanel2/WinName2: Ann", output);
         Assert.Contains("label WinCoins/CoinsWon: 20x", output);
+        Assert.Contains("label Labels/GameCountDownLable: Race will end in:24", output);
     }
 
     [Fact]

@@ -5,7 +5,7 @@ public class PortalTests
     [Fact]
     public void BrandingBarLogsInLinksItsStoresAndLiftsTheGui()
     {
-        string output = Host.Run("wait 0.1; show LevelSelect; gui 900 790; wait 0.02; gui 10 730; wait 0.02; gui 80 790; wait 0.02; gui 130 790; wait 0.02; gui 185 790; wait 0.02; "
+        string output = Host.Run("wait 0.1; show LevelSelect; gui 900 790; wait 0.02; gui 10 790; wait 0.02; gui 80 790; wait 0.02; gui 130 790; wait 0.02; gui 185 790; wait 0.02; "
             + "load 2; wait 0.1; show MultiplayerMenu; load 1; wait 0.1; show BrandingBar#2");
         Assert.Contains("Branding Bar: API Initialised, loading user", output);
         Assert.Contains("FOG: get user 0", output);
