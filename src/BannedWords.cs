@@ -86,8 +86,7 @@ public class BannedWords : MonoBehaviour {
 		{
 			// This path returns without calling ClearWords, so the lists stay loaded until the
 			// next call.
-			string tmp = (NiceNames[UnityEngine.Random.Range(0, NiceNames.Length)]);
-			return tmp;
+			return NiceNames[UnityEngine.Random.Range(0, NiceNames.Length)];
 		}
 		
 		//Good boy or girl :D

@@ -45,15 +45,15 @@ public class LevelButtonScript : MonoBehaviour
 
             levelTime lTime = Timeholder._instance.Getstartime(MenuManager.Instance._Zone, LevelName);
 
-            System.TimeSpan timespan = System.TimeSpan.FromSeconds((double)lTime.time3star);
+            System.TimeSpan timespan = System.TimeSpan.FromSeconds(lTime.time3star);
 
             // TimeSpan.Minutes drops whole hours, so 3700 s shows as 01:40.
             _Times[0].text = string.Format("{0:D2}:{1:D2}", timespan.Minutes, timespan.Seconds);
 
-            timespan = System.TimeSpan.FromSeconds((double)lTime.time2star);
+            timespan = System.TimeSpan.FromSeconds(lTime.time2star);
             _Times[1].text = string.Format("{0:D2}:{1:D2}", timespan.Minutes, timespan.Seconds);
 
-            timespan = System.TimeSpan.FromSeconds((double)lTime.time1star);
+            timespan = System.TimeSpan.FromSeconds(lTime.time1star);
             _Times[2].text = string.Format("{0:D2}:{1:D2}", timespan.Minutes, timespan.Seconds);
 			
 			
@@ -63,7 +63,7 @@ public class LevelButtonScript : MonoBehaviour
                 // The cast truncates to whole seconds, so 65.9 shows as 01:05 and is compared as
                 // 65.
                 float value = (int)PlayerPrefs.GetFloat("best" + MenuManager.Instance._Zone + "-" + LevelName + "-" + MenuManager.Instance._Vehicle);
-                timespan = System.TimeSpan.FromSeconds((double)value);
+                timespan = System.TimeSpan.FromSeconds(value);
                 _Times[3].text = "Record: " + string.Format("{0:D2}:{1:D2}", timespan.Minutes, timespan.Seconds);
 
                 // Checks run from bronze to gold, and each overwrites the sprite, so the best tier

@@ -469,8 +469,7 @@ public class MultiplayerGameController : MonoBehaviour
         raceCompleate.SetActive(false);
         customizeUI.SetActive(false);
         
-        Vector3 color;
-        color = (Vector3)PhotonNetwork.player.customProperties["Colour"];
+        Vector3 color = (Vector3)PhotonNetwork.player.customProperties["Colour"];
         _PlayerQuad.color = new Color(color.x,color.y,color.z);
         
     }
@@ -488,8 +487,7 @@ public class MultiplayerGameController : MonoBehaviour
                 opponentQuads[i].gameObject.SetActive(true);
                 
                                 
-                Vector3 color;
-                color = (Vector3)newPlayer.customProperties["Colour"];
+                Vector3 color = (Vector3)newPlayer.customProperties["Colour"];
                 opponentQuads[i].color = new Color(color.x,color.y,color.z);
                 
                 break;
@@ -800,8 +798,7 @@ public class MultiplayerGameController : MonoBehaviour
     [PunRPC]
     public void onPlayerFinishesLevel(int id)
     {
-        float time;
-        time = (float)PhotonNetwork.player.Get(id).customProperties["time"];
+        float time = (float)PhotonNetwork.player.Get(id).customProperties["time"];
         if(time == 0)
         {
             _playersFinished++;
@@ -975,8 +972,7 @@ public class MultiplayerGameController : MonoBehaviour
 
             PhotonNetwork.room.SetCustomProperties(roomDetails);
 
-             string l = "Forest/Level"+Level;
-             TriggerRPC("onMinimumPlayersReached", PhotonTargets.AllBuffered , l);
+             TriggerRPC("onMinimumPlayersReached", PhotonTargets.AllBuffered , "Forest/Level"+Level);
         }
         else
         {
@@ -1053,8 +1049,7 @@ public class MultiplayerWin : MonoBehaviour
         _pannels[pos-1]._playerNameLable.text = player.name;
         _pannels[pos-1]._playerTimeLable.text = MenuManager._timeToString(time);
         _pannels[pos-1].time = time;
-        Vector3 color;
-        color = (Vector3)player.customProperties["Colour"];
+        Vector3 color = (Vector3)player.customProperties["Colour"];
         _pannels[pos-1]._playerIcon.color = new Color(color.x,color.y,color.z);  
         _pannels[pos-1]._tween.enabled = true;
         _pannels[pos-1]._tween.delay = _timeDelay;
@@ -1089,8 +1084,7 @@ public class MultiplayerWin : MonoBehaviour
 
         _pannels[pos-1]._playerNameLable.text = player.name;
         _pannels[pos-1]._playerTimeLable.text = "DNF";
-        Vector3 color;
-        color = (Vector3)player.customProperties["Colour"];
+        Vector3 color = (Vector3)player.customProperties["Colour"];
         _pannels[pos-1]._playerIcon.color = new Color(color.x,color.y,color.z);  
         _pannels[pos-1]._tween.enabled = true;
         _pannels[pos-1]._tween.delay = _timeDelay;
@@ -1125,12 +1119,9 @@ public class MultiplayerWin : MonoBehaviour
 
     public void SwichPannel(int pos1,int pos2)
     {
-        Color col;
-        col = _pannels[pos1]._playerIcon.color;
-        string s;
-        s= _pannels[pos1]._playerNameLable.text;
-        float t;
-        t =_pannels[pos1].time;
+        Color col = _pannels[pos1]._playerIcon.color;
+        string s = _pannels[pos1]._playerNameLable.text;
+        float t = _pannels[pos1].time;
 
         _pannels[pos1]._playerIcon.color = _pannels[pos2]._playerIcon.color;
         _pannels[pos1]._playerNameLable.text = _pannels[pos2]._playerNameLable.text;
