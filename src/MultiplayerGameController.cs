@@ -285,7 +285,7 @@ public class MultiplayerGameController : MonoBehaviour
         
 
         // Fixed name, so only one such room can exist at a time; Join targets the same name.
-        PhotonNetwork.CreateRoom("TestRoom",true,true,4,roomDetails,null);
+        PhotonNetwork.CreateRoom("TestRoom",true,true,roomOptions.maxPlayers,roomDetails,null);
         Lobby.TimerLable.text = "Waiting For Players";
     }
     
@@ -303,7 +303,7 @@ public class MultiplayerGameController : MonoBehaviour
 
         // Passes an empty name on through the filter; with no name, Photon creates the room under
         // a generated name.
-        PhotonNetwork.CreateRoom(BannedWords.checkSwearing(string.Empty),  true,true,4,roomDetails,null);
+        PhotonNetwork.CreateRoom(BannedWords.checkSwearing(string.Empty),  true,true,roomOptions.maxPlayers,roomDetails,null);
 
     }
 
