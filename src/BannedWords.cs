@@ -51,10 +51,10 @@ public class BannedWords : MonoBehaviour {
 	{
         LoadWords();
         
-		string t = NiceNames[UnityEngine.Random.Range(0, NiceNames.Length)];
+		string niceName = NiceNames[UnityEngine.Random.Range(0, NiceNames.Length)];
 		
 		ClearWords();
-		return t;
+		return niceName;
 	}
 	public static string checkSwearing(string name)
 	{

@@ -28,7 +28,7 @@ public class CoinManager  {
 
 		return Coins;
 	}
-	public void GiveGoins(int amount)
+	public void GiveCoins(int amount)
 	{
 	 // Writes the new balance through immediately.
 	 Coins+=amount;

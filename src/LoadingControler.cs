@@ -13,7 +13,7 @@ public class LoadingControler : MonoBehaviour {
     public string loadingText5;
     public UILabel LoadingText;
 
-    float Val;
+    float timer;
     /// <summary>
     /// Applies the saved sound setting before the next scene starts loading. A missing "Sound" key
     /// counts as 1, so sound is on.
@@ -47,14 +47,14 @@ public class LoadingControler : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        Val += Time.deltaTime;
+        timer += Time.deltaTime;
 
 
         // The timer resets to 0 rather than subtracting chnagetime, so any leftover fraction of a
         // second is dropped.
-        if (Val >= chnagetime) {
+        if (timer >= chnagetime) {
 
-            Val = 0;
+            timer = 0;
             NextStep();
 
         }

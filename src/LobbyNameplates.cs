@@ -29,9 +29,9 @@ public class LobbyNameplates : MonoBehaviour {
 	/// </summary>
 	public void givePlayer(PhotonPlayer Player)
 	{
-		Vector3 tc = (Vector3)Player.customProperties["Colour"];
+		Vector3 colour = (Vector3)Player.customProperties["Colour"];
 
-		givePlayer(Player.name, Player.ID, new Color(tc.x, tc.y, tc.z));
+		givePlayer(Player.name, Player.ID, new Color(colour.x, colour.y, colour.z));
 	}
 
 	public void givePlayer(string Name, int ID, Color col)

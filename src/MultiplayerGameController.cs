@@ -329,9 +329,9 @@ public class MultiplayerGameController : MonoBehaviour
     {
         PhotonNetwork.Destroy(_player.gameObject);
         _player = PhotonNetwork.Instantiate("MulitplayerQuad", start.position, start.rotation, 0).GetComponent<Motorcycle_controlor_Multiplayer>();
-        foreach (ResetDynamicObject Reset in ResetItems)
+        foreach (ResetDynamicObject item in ResetItems)
         {
-            Reset.ResetGameObject();
+            item.ResetGameObject();
         }
         _player.thisPlayer = true;
         _player.UnFreezeWheels();
@@ -736,7 +736,7 @@ public class MultiplayerGameController : MonoBehaviour
     }
    
     [PunRPC]
-    public void onLevelLoadedAndReady(string Photon)
+    public void onLevelLoadedAndReady(string data)
     {
         AdmobAd.Instance().HideBannerAd();
 
@@ -769,7 +769,7 @@ public class MultiplayerGameController : MonoBehaviour
     }
 
     [PunRPC]
-    public void onStartGameCoundownCompleate(string Photon)
+    public void onStartGameCoundownCompleate(string data)
     {
         
         inGameUI.SetActive(true);
@@ -1119,17 +1119,17 @@ public class MultiplayerWin : MonoBehaviour
 
     public void SwichPannel(int pos1,int pos2)
     {
-        Color col = _pannels[pos1]._playerIcon.color;
-        string s = _pannels[pos1]._playerNameLable.text;
-        float t = _pannels[pos1].time;
+        Color color = _pannels[pos1]._playerIcon.color;
+        string playerName = _pannels[pos1]._playerNameLable.text;
+        float time = _pannels[pos1].time;
 
         _pannels[pos1]._playerIcon.color = _pannels[pos2]._playerIcon.color;
         _pannels[pos1]._playerNameLable.text = _pannels[pos2]._playerNameLable.text;
         _pannels[pos1].time = _pannels[pos2].time;
 
-        _pannels[pos2]._playerIcon.color = col;
-        _pannels[pos2]._playerNameLable.text = s;
-        _pannels[pos2].time = t;
+        _pannels[pos2]._playerIcon.color = color;
+        _pannels[pos2]._playerNameLable.text = playerName;
+        _pannels[pos2].time = time;
         
         _pannels[pos1]._playerTimeLable.text = MenuManager._timeToString(_pannels[pos1].time);
         _pannels[pos2]._playerTimeLable.text = MenuManager._timeToString(_pannels[pos2].time);
@@ -1198,7 +1198,7 @@ public class WinCoinPannle:MonoBehaviour
 
         }
         CoinsWon.text = coinWon + "x";
-        CoinManager.Instance().GiveGoins(coinWon);
+        CoinManager.Instance().GiveCoins(coinWon);
         Sweepin.PlayForward();
        
     }

@@ -9,7 +9,7 @@ public class TipControl : MonoBehaviour {
     public UILabel Text;
     int step;
     public string[] LoadingText;
-    private float Val;
+    private float timer;
     void Awake()
     {
         // The upper bound is exclusive, so the index is always valid. An empty LoadingText array
@@ -20,10 +20,10 @@ public class TipControl : MonoBehaviour {
     void Update()
     {
         // Time is counted up from zero after each change.
-        Val += Time.deltaTime;
-        if (Val >= chnagetime)
+        timer += Time.deltaTime;
+        if (timer >= chnagetime)
         {
-            Val = 0;
+            timer = 0;
             NextStep();
 
         }

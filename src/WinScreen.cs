@@ -56,8 +56,8 @@ public class WinScreen : MonoBehaviour {
         }
         // Fractions of a second are dropped, so a time of 180.9 still counts as 180 and earns gold
         // against a 180-second limit.
-        int t2 = Mathf.FloorToInt(time);
-        if (t2 <= LevelTimes.time3star)
+        int wholeSeconds = Mathf.FloorToInt(time);
+        if (wholeSeconds <= LevelTimes.time3star)
         {
             if (set)
             {
@@ -67,7 +67,7 @@ public class WinScreen : MonoBehaviour {
             }
             return 3;
         }
-        else if (t2 <= LevelTimes.time2star)
+        else if (wholeSeconds <= LevelTimes.time2star)
         {
             if (set)
             {
@@ -77,7 +77,7 @@ public class WinScreen : MonoBehaviour {
             }
             return 2;
         }
-        else if (t2 <= LevelTimes.time1star)
+        else if (wholeSeconds <= LevelTimes.time1star)
         {
             if (set)
             {

@@ -23,7 +23,7 @@ public class RulesTests
     {
         CoinManager coins = CoinManager.Instance();
         int start = coins.GetCoins();
-        coins.GiveGoins(10);
+        coins.GiveCoins(10);
         Assert.False(coins.UseCoins(start + 11));
         Assert.True(coins.UseCoins(start + 10));
         Assert.Equal(0, coins.GetCoins());
