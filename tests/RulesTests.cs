@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Rules the jobs rest on that no scene reaches, run in this process on the engine stand-in.</summary>
+/// <summary>Rules the game rests on that no scene reaches, run in this process on the engine stand-in.</summary>
 public class RulesTests
 {
     static RulesTests() { Environment.SetEnvironmentVariable("PLAYERPREFS", Host.Prefs()); }
